@@ -129,7 +129,6 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		// The first enabled camera tagged MainCamera.
 		public static Camera main => GameObject.FindGameObjectsWithTag("MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
 	}
 

@@ -36,7 +36,7 @@ public class JobTests
 		PlayerPrefs.SetInt("car", 1);
 		StartLevel();
 		CamControll cam = level.game.GetComponent<CamControll>();
-		BaseEventData tap = new BaseEventData { selectedObject = level.camButton };
+		var tap = new BaseEventData { selectedObject = level.camButton };
 		Transform camera2 = level.cameras[2].transform;
 		Func<string> on = () => string.Concat(level.cameras.Select(c => (c.GetComponent<Camera>().enabled ? "C" : "-") + (c.GetComponent<AudioListener>().enabled ? "A" : "-")))
 			+ camera2.GetComponent<UnityStandardAssets.Cameras.SmoothCameraOrbit>().ignoretouch;
@@ -62,7 +62,8 @@ public class JobTests
 	{
 		StartLevel();
 		level.cameras[0].transform.rotation = Quaternion.Euler(20, 70, 10);
-		Engine.Step(0.9f);
+		Engine.Step(0.5f);
+		Engine.Step(0.4f);
 		Assert.Equal(default, level.sign.transform.eulerAngles);
 		Engine.Step(0.1f);
 		Engine.Step(0.1f);
@@ -129,9 +130,10 @@ public class JobTests
 	public void CheckpointIsRecordedOnlyAfterTheFirstSecond()
 	{
 		StartLevel();
+		Engine.Step(0.5f);
 		Enter(level.checkpoint);
 		Assert.Null(level.gamePlay.lastPostionObject);
-		Engine.Step(1f);
+		Engine.Step(0.6f);
 		level.car.transform.position = new Vector3(1, 0, 50);
 		level.car.transform.rotation = Quaternion.Euler(0, 90, 0);
 		Enter(level.checkpoint);
