@@ -7,9 +7,9 @@ public class PathFollow : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		// Back to the first waypoint after the last.
 		transform.position = Vector3.MoveTowards(transform.position, waypoints[current].position, speed * Time.deltaTime);
 		if ((waypoints[current].position - transform.position).magnitude < 0.01f) {
+			// Back to the first waypoint after the last.
 			current = (current + 1) % waypoints.Length;
 		}
 	}
