@@ -15,8 +15,8 @@ public class AnimationControl : MonoBehaviour {
 	public void _animator()
 	{
 		for (int i = 0; i < animator.Length; i++) {
-			// Plays the state at index 1 of the base layer on every assigned animator.
-			animator[i].Play(1);
+			// Plays the state named 1 on every assigned animator.
+			animator[i].Play("1");
 		}
 	}
 }

@@ -144,9 +144,9 @@ namespace UnityEngine
 
 	public class Animator : Behaviour
 	{
-		public int state;
+		public string state;
 		public readonly Dictionary<string, bool> bools = new();
-		public void Play(int stateNameHash) => state = stateNameHash;
+		public void Play(string stateName) => state = stateName;
 		public void SetBool(string name, bool value) => bools[name] = value;
 	}
 

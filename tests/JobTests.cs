@@ -27,7 +27,7 @@ public class JobTests
 	{
 		StartLevel();
 		level.garageButtons._animator();
-		Assert.All(level.garageButtons.animator, a => Assert.Equal(1, a.state));
+		Assert.All(level.garageButtons.animator, a => Assert.Equal("1", a.state));
 	}
 
 	[Fact]
