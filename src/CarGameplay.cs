@@ -21,7 +21,7 @@ public class CarGameplay : MonoBehaviour
     {
         carcontroller = GetComponent<CarController>();
         gamestart = false;
-        player_State = (GamePlay)FindObjectOfType(typeof(GamePlay));
+        player_State = FindObjectOfType<GamePlay>();
         StartCoroutine(Enemy());
         currentPlayer = PlayerPrefs.GetInt("car");
 

@@ -13,7 +13,7 @@ namespace UnityEngine
 	{
 		public virtual string name { get; set; }
 		public static void Destroy(Object obj, float t = 0) => Engine.dying.Add(((GameObject)obj, Time.time + t));
-		public static Object FindObjectOfType(Type type) => Engine.Live.SelectMany(g => g.components).FirstOrDefault(type.IsInstanceOfType);
+		public static T FindObjectOfType<T>() where T : Object => Engine.Live.SelectMany(g => g.components).OfType<T>().FirstOrDefault();
 	}
 
 	public class GameObject : Object
