@@ -6,7 +6,7 @@ public class CamControll : MonoBehaviour {
     int currentCamera;
     [SerializeField] UnityStandardAssets.Cameras.SmoothCameraOrbit sco;
     [SerializeField] Transform[] camPostion;
-    bool positionSetteld;
+    bool positionSettled;
 
 	// Use this for initialization
 	void Start () {
@@ -37,9 +37,9 @@ public class CamControll : MonoBehaviour {
             }
             // Camera 2 is repositioned only the first time it is reached, using the slot for the
             // car number (CarNumber 1 uses camPostion[0]).
-            if (!positionSetteld && currentCamera == 2)
+            if (!positionSettled && currentCamera == 2)
             {
-                positionSetteld = true;
+                positionSettled = true;
                 allCam[currentCamera].transform.localPosition = camPostion[GetComponent<GamePlay>().CarNumber - 1].transform.localPosition;
             }
                

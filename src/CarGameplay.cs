@@ -58,18 +58,18 @@ public class CarGameplay : MonoBehaviour
 
 
 
-        float CarMin;
+        float carMin;
         float carMax;
 
 
-        CarMin = 0f;
+        carMin = 0f;
         carMax = 5f;
 
         // Sums are divided by 5 and floored at 0.1; e.g. acceleration 3 gives 0.6, 0 gives 0.1.
-        accelerationUpdate = (((acceleration - CarMin) / (carMax - CarMin)) > 0.1f ? ((acceleration - CarMin) / (carMax - CarMin)) : 0.1f);
-        topSpeedUpdate = (((topSpeed - CarMin) / (carMax - CarMin)) > 0.1f ? ((topSpeed - CarMin) / (carMax - CarMin)) : 0.1f);
-        handlingUpdate = (((handlingUpdate - CarMin) / (carMax - CarMin)) > 0.1f ? ((handlingUpdate - CarMin) / (carMax - CarMin)) : 0.1f);
-        fuelConsumptionUpdate = (((fuelConsumption - CarMin) / (carMax - CarMin)) > 0.1f ? ((fuelConsumption - CarMin) / (carMax - CarMin)) : 0.1f);
+        accelerationUpdate = (((acceleration - carMin) / (carMax - carMin)) > 0.1f ? ((acceleration - carMin) / (carMax - carMin)) : 0.1f);
+        topSpeedUpdate = (((topSpeed - carMin) / (carMax - carMin)) > 0.1f ? ((topSpeed - carMin) / (carMax - carMin)) : 0.1f);
+        handlingUpdate = (((handlingUpdate - carMin) / (carMax - carMin)) > 0.1f ? ((handlingUpdate - carMin) / (carMax - carMin)) : 0.1f);
+        fuelConsumptionUpdate = (((fuelConsumption - carMin) / (carMax - carMin)) > 0.1f ? ((fuelConsumption - carMin) / (carMax - carMin)) : 0.1f);
 
         Debug.Log(carcontroller.m_SteerHelper);
         // Each stat becomes half its base plus half times the upgrade factor: factor 0.6 on torque
