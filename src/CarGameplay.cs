@@ -22,7 +22,7 @@ public class CarGameplay : MonoBehaviour
         carcontroller = GetComponent<CarController>();
         gamestart = false;
         player_State = FindObjectOfType<GamePlay>();
-        StartCoroutine(Enemy());
+        StartCoroutine(delayStart());
         currentPlayer = PlayerPrefs.GetInt("car");
 
         // Original controller values are stored before they are scaled below; index 3 keeps 1.
@@ -130,8 +130,8 @@ public class CarGameplay : MonoBehaviour
                 player_State.updateStatus();
             }
         }
-        // Checkpoints are ignored during the first second, until Enemy sets gamestart, so spawning
-        // inside one does not record it.
+        // Checkpoints are ignored during the first second, until delayStart sets gamestart, so
+        // spawning inside one does not record it.
         if (collider.gameObject.tag == "lastPosition" && gamestart)
         {
             Debug.Log(collider.gameObject.tag);
@@ -184,7 +184,7 @@ public class CarGameplay : MonoBehaviour
             }
     }
 	}
-    public IEnumerator Enemy()
+    public IEnumerator delayStart()
     {
         yield return new WaitForSeconds(1.0f);
         gamestart = true;
